@@ -130,7 +130,7 @@ public class GridTest : MonoBehaviour
             posInGrid.y = objCenter.y;
             Vector2 cellPos = GetCellOfPosition(objCenter);
             ScaleToCellSize(obj);
-            visitedTowns.Add(new KeyValuePair<Vector2, bool>(posInGrid, false));
+            visitedTowns.Add(new KeyValuePair<Vector2, bool>(cellPos, false));
             visitedTowns.Capacity = visitedTowns.Capacity++;
             grid[(int)cellPos.x, (int)cellPos.y].Constructable = false;
             grid[(int)cellPos.x, (int)cellPos.y].Town = true;
@@ -371,7 +371,7 @@ public class GridTest : MonoBehaviour
     public List<Track> GetCollindantRails(int x, int y, GameObject instance)
     {
         List<Track> retList = new List<Track>();
-        if(y - 1 > 0 && grid[x,y-1].Rail != null) 
+        if(y - 1 >= 0 && grid[x,y-1].Rail != null) 
         {
             retList.Add(grid[x, y-1].Rail.GetComponent<Track>());
             grid[x, y-1].Rail.GetComponent<Track>().nextTracksList[1] = instance.GetComponent<Track>();
@@ -381,7 +381,7 @@ public class GridTest : MonoBehaviour
             retList.Add(null);
         }
 
-        if(y + 1 < CellsInHeight - 1 && grid[x,y+1].Rail != null)
+        if(y + 1 < CellsInHeight && grid[x,y+1].Rail != null)
         {
             retList.Add(grid[x,y+1].Rail.GetComponent<Track>());
             grid[x, y+1].Rail.GetComponent<Track>().nextTracksList[0] = instance.GetComponent<Track>();
@@ -391,7 +391,7 @@ public class GridTest : MonoBehaviour
             retList.Add(null);
         }
 
-        if(x - 1 > 0 && grid[x-1,y].Rail != null)
+        if(x - 1 >= 0 && grid[x-1,y].Rail != null)
         {
             retList.Add(grid[x-1,y].Rail.GetComponent<Track>());
             grid[x-1, y].Rail.GetComponent<Track>().nextTracksList[3] = instance.GetComponent<Track>();
@@ -401,7 +401,7 @@ public class GridTest : MonoBehaviour
             retList.Add(null);
         }
 
-        if(x + 1 < CellsInWidth - 1 && grid[x+1,y].Rail != null)
+        if(x + 1 < CellsInWidth && grid[x+1,y].Rail != null)
         {
             retList.Add(grid[x+1,y].Rail.GetComponent<Track>());
             grid[x+1, y].Rail.GetComponent<Track>().nextTracksList[2] = instance.GetComponent<Track>();
@@ -427,14 +427,14 @@ public class GridTest : MonoBehaviour
 
     public void VisitTown(int x, int y)
     {
-        if(y - 1 > 0 && grid[x, y - 1].Town )                                                    { CheckTown(new Vector2(x, y-1));}
+        if(y - 1 >= 0 && grid[x, y - 1].Town )                                                    { CheckTown(new Vector2(x, y-1));}
         if(x - 1 >= 0 && y - 1 >= 0 && grid[x - 1, y - 1].Town)                                 { CheckTown(new Vector2(x - 1, y - 1));}
-        if(x + 1 >= 0 && y - 1 >= 0 && grid[x + 1, y - 1].Town)                                 { CheckTown(new Vector2(x - 1, y + 1));}
-        if(y + 1 >= 0 && grid[x,y + 1].Town)                                                    { CheckTown(new Vector2(x + 1, y));}
-        if(x - 1 >= 0 && y + 1 >= 0 && grid[x - 1, y + 1].Town)                                 { CheckTown(new Vector2(x - 1, y + 1));}
-        if(x + 1 >= 0 && y + 1 >= 0 && grid[x + 1, y + 1].Town)                                 { CheckTown(new Vector2(x + 1, y + 1));}
-        if(x - 1 >= 0 && grid[x - 1, y].Rail != null)                                           { CheckTown(new Vector2(x - 1, y));}
-        if(x + 1 < CellsInWidth - 1 && grid[x + 1, y].Rail != null)                             { CheckTown(new Vector2(x + 1, y));}
+        if(x + 1 < CellsInWidth && y - 1 >= 0 && grid[x + 1, y - 1].Town)                                 { CheckTown(new Vector2(x + 1, y - 1));}
+        if(y + 1 < CellsInHeight && grid[x,y + 1].Town)                                                    { CheckTown(new Vector2(x, y + 1));}
+        if(x - 1 >= 0 && y + 1 < CellsInHeight && grid[x - 1, y + 1].Town)                                 { CheckTown(new Vector2(x - 1, y + 1));}
+        if(x + 1 < CellsInWidth && y + 1 < CellsInHeight && grid[x + 1, y + 1].Town)                                 { CheckTown(new Vector2(x + 1, y + 1));}
+        if(x - 1 >= 0 && grid[x - 1, y].Town)                                           { CheckTown(new Vector2(x - 1, y));}
+        if(x + 1 < CellsInWidth && grid[x + 1, y].Town)                             { CheckTown(new Vector2(x + 1, y));}
     }
 
     void CheckTown(Vector2 _pos)
