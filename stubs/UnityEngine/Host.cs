@@ -29,7 +29,7 @@ namespace UnityEngine
         static readonly HashSet<MonoBehaviour> started = new HashSet<MonoBehaviour>();
         static readonly List<Routine> routines = new List<Routine>();
         static readonly List<(GameObject obj, float due)> destroys = new List<(GameObject, float)>();
-        static readonly HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
+        static readonly HashSet<(BoxCollider, BoxCollider)> touching = new HashSet<(BoxCollider, BoxCollider)>();
 
         // Registers a scene in build order; build makes its objects.
         public static void AddScene(string name, Action build)
@@ -105,7 +105,6 @@ namespace UnityEngine
                     Call(b, method, args);
                     return;
                 }
-            Debug.Log("No button or slider: " + method);
         }
 
         internal static void StartCoroutine(MonoBehaviour owner, IEnumerator body)
@@ -168,11 +167,11 @@ namespace UnityEngine
 
         static void Triggers()
         {
-            var colliders = live.SelectMany(o => o.components).OfType<Collider>().ToList();
+            var colliders = live.SelectMany(o => o.components).OfType<BoxCollider>().ToList();
             for (int i = 0; i < colliders.Count; i++)
                 for (int j = i + 1; j < colliders.Count; j++)
                 {
-                    Collider a = colliders[i], b = colliders[j];
+                    BoxCollider a = colliders[i], b = colliders[j];
                     if (!(a.isTrigger || b.isTrigger) || !a.Overlaps(b))
                         touching.Remove((a, b));
                     else if (touching.Add((a, b)))

@@ -40,17 +40,21 @@ namespace UnityEngine
     public class Collider : Component
     {
         public bool isTrigger;
+    }
+
+    public class BoxCollider : Collider
+    {
+        public Vector3 center, size = new Vector3(1, 1, 1);
 
         // The world box, not turned with the transform.
         internal void Bounds(out float[] min, out float[] max)
         {
-            var box = (BoxCollider)this;
-            Vector3 a = transform.TransformPoint(box.center - box.size / 2), b = transform.TransformPoint(box.center + box.size / 2);
+            Vector3 a = transform.TransformPoint(center - size / 2), b = transform.TransformPoint(center + size / 2);
             min = new[] { Math.Min(a.x, b.x), Math.Min(a.y, b.y), Math.Min(a.z, b.z) };
             max = new[] { Math.Max(a.x, b.x), Math.Max(a.y, b.y), Math.Max(a.z, b.z) };
         }
 
-        internal bool Overlaps(Collider other)
+        internal bool Overlaps(BoxCollider other)
         {
             Bounds(out float[] min, out float[] max);
             other.Bounds(out float[] otherMin, out float[] otherMax);
@@ -61,11 +65,6 @@ namespace UnityEngine
         }
     }
 
-    public class BoxCollider : Collider
-    {
-        public Vector3 center, size = new Vector3(1, 1, 1);
-    }
-
     public static class Physics
     {
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask)
@@ -74,9 +73,9 @@ namespace UnityEngine
             bool hit = false;
             foreach (var obj in Host.live)
                 foreach (var c in obj.components)
-                    if (c is Collider collider && (layerMask & 1 << obj.layer) != 0)
+                    if (c is BoxCollider box && (layerMask & 1 << obj.layer) != 0)
                     {
-                        collider.Bounds(out float[] min, out float[] max);
+                        box.Bounds(out float[] min, out float[] max);
                         float near = 0, far = maxDistance;
                         for (int i = 0; i < 3; i++)
                         {
