@@ -9,7 +9,7 @@ namespace UnityEngine
 {
     public static class Host
     {
-        internal const BindingFlags Fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+        internal const BindingFlags Members = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
         static readonly MethodInfo memberwiseClone = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);
 
         class Routine
@@ -133,7 +133,7 @@ namespace UnityEngine
 
         static object Call(MonoBehaviour b, string method, params object[] args)
         {
-            MethodInfo m = b.GetType().GetMethod(method, Fields);
+            MethodInfo m = b.GetType().GetMethod(method, Members);
             if (m == null || !live.Contains(b.gameObject))
                 return null;
             try
@@ -214,7 +214,7 @@ namespace UnityEngine
         static void CopyFields(object copy, Dictionary<object, object> map)
         {
             for (Type t = copy.GetType(); t != null; t = t.BaseType)
-                foreach (var f in t.GetFields(Fields))
+                foreach (var f in t.GetFields(Members))
                     f.SetValue(copy, Copy(f.GetValue(copy), map));
         }
 

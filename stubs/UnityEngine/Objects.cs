@@ -40,7 +40,7 @@ namespace UnityEngine
             T component = new T { gameObject = this };
             // Unity's serializer leaves no list null.
             for (System.Type t = typeof(T); t != null; t = t.BaseType)
-                foreach (var f in t.GetFields(Host.Fields))
+                foreach (var f in t.GetFields(Host.Members))
                     if (f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>) && f.GetValue(component) == null)
                         f.SetValue(component, System.Activator.CreateInstance(f.FieldType));
             components.Add(component);
@@ -78,7 +78,7 @@ namespace UnityEngine
     {
         public void StartCoroutine(string methodName, object value)
         {
-            Host.StartCoroutine(this, (IEnumerator)GetType().GetMethod(methodName, Host.Fields).Invoke(this, new[] { value }));
+            Host.StartCoroutine(this, (IEnumerator)GetType().GetMethod(methodName, Host.Members).Invoke(this, new[] { value }));
         }
 
         public static void print(object message)

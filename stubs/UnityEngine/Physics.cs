@@ -13,8 +13,8 @@ namespace UnityEngine
         // An orthographic camera: the ray starts on the camera's plane under the pixel and runs along its forward.
         public Ray ScreenPointToRay(Vector3 pos)
         {
-            float x = (pos.x / pixelHeight - 0.5f * pixelWidth / pixelHeight) * 2 * orthographicSize;
-            float y = (pos.y / pixelHeight - 0.5f) * 2 * orthographicSize;
+            float x = (pos.x - pixelWidth / 2f) / pixelHeight * 2 * orthographicSize;
+            float y = (pos.y - pixelHeight / 2f) / pixelHeight * 2 * orthographicSize;
             return new Ray(transform.position + transform.rotation * new Vector3(x, y, 0), transform.forward);
         }
     }
