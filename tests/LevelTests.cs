@@ -58,6 +58,21 @@ public class LevelTests : SceneTest
     }
 
     [Fact]
+    public void TheTrainGoesRoundALoopAgainAndAgain()
+    {
+        Random.InitState(532);
+        Host.Frame();
+        foreach (var (i, j) in new[] { (2, 6), (3, 6), (3, 8), (3, 7), (2, 8) })
+            Click(i, j);
+        Transform train = GameObject.FindGameObjectWithTag("Train").transform;
+        Host.Run(6);
+        Vector3 position = train.position;
+        Host.Frame();
+        Assert.NotEqual(position, train.position);
+        Assert.Equal(0, Logged("Train has crashed"));
+    }
+
+    [Fact]
     public void TheTrainTakesNoRailThatTurnsItMoreThanFifteenDegrees()
     {
         Script<GridTest>().railProbability = new[] { 0, 5, 0, 0, 0, 0, 0 };
@@ -119,6 +134,7 @@ public class LevelTests : SceneTest
     [Fact]
     public void MarkersStandOnTheFreeCellsAroundTheTrain()
     {
+        Script<GridTest>().railProbability = new[] { 5, 0, 0, 0, 0, 0, 0 };
         Host.Run(0.1f);
         var free = new List<Vector3>();
         for (int i = 1; i <= 3; i++)
@@ -128,6 +144,11 @@ public class LevelTests : SceneTest
         var markers = Named("AvailablePlane").Select(o => o.transform.position).ToList();
         Assert.Equal(free.Count, markers.Count);
         Assert.All(free, c => Assert.Contains(markers, m => Near(c, m)));
+
+        // the train moves on: the cell it left keeps its rail and stays taken
+        Click(2, 6);
+        Host.Run(0.6f);
+        Assert.DoesNotContain(Named("AvailablePlane"), m => Near(Scenes.Cell(2, 7), m.transform.position));
     }
 
     [Fact]

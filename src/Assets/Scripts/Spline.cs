@@ -37,6 +37,8 @@ public class Spline
 
     public void TranslateThroughSpline(Controller player, ref bool finish)
     {
+        if(index == 2 && !finish)
+            index = 0;
         if(index < 2)
         {
             Vector3 direction = (spline[index + 1].position - spline[index].position).normalized;

@@ -99,7 +99,7 @@ public class GridTest : MonoBehaviour
 
     void LateUpdate()
     {
-        grid[(int)lastTrainCell.x, (int)lastTrainCell.y].Constructable = true;
+        grid[(int)lastTrainCell.x, (int)lastTrainCell.y].Constructable = grid[(int)lastTrainCell.x, (int)lastTrainCell.y].Rail == null && !grid[(int)lastTrainCell.x, (int)lastTrainCell.y].Town;
         grid[(int)GetTrainCell().x, (int)GetTrainCell().y].Constructable = false;
         lastTrainCell = GetTrainCell();
         UpdateTrain();
