@@ -53,8 +53,8 @@ public class GridTest : MonoBehaviour
         while(true)
         {
             yield return new WaitForSeconds(delay);
-            Vector2 tmp = GetTrainCell(); 
-            VisitTown((int)tmp.x, (int)tmp.y);
+            Vector2 trainCell = GetTrainCell(); 
+            VisitTown((int)trainCell.x, (int)trainCell.y);
             for(int i = 0; i < visitedTowns.Count; ++i)
             {
                 Debug.Log("Town nº: " + i + " with position: " + visitedTowns[i].Key);
@@ -144,10 +144,10 @@ public class GridTest : MonoBehaviour
 
     void ScaleToCellSize(GameObject toScale)
     {
-        Vector3 tmp =  toScale.transform.localScale;
-        tmp.x = (cellWidth * tmp.x )/ objSize.x;
-        tmp.z = (cellHeight * tmp.z) / objSize.y ;
-        toScale.transform.localScale = tmp;    
+        Vector3 scale =  toScale.transform.localScale;
+        scale.x = (cellWidth * scale.x )/ objSize.x;
+        scale.z = (cellHeight * scale.z) / objSize.y ;
+        toScale.transform.localScale = scale;    
     }
 
     Vector3 GetPositionInPlane(Vector3 pos)

@@ -14,14 +14,14 @@ public class EffectsInSceneManager : MonoBehaviour
 
 public static class SoundManager
 {
-    private static List<AudioClip> mList;
+    private static List<AudioClip> effectsList;
     private static AudioSource soundSource, loopSource;
 
     private static bool loop;
 
     public static void SetSoundEffects(AudioSource _soundSource, AudioSource _loopSource, List<AudioClip> _effectsList)
     {   
-        mList = _effectsList;
+        effectsList = _effectsList;
         soundSource = _soundSource;
         loopSource = _loopSource;
 
@@ -29,7 +29,7 @@ public static class SoundManager
 
     public static void PlayBadPlaceSound()
     {
-        soundSource.clip = mList[0];
+        soundSource.clip = effectsList[0];
         soundSource.time = 0.3f;
         soundSource.Play();
         soundSource.loop = false;
@@ -37,7 +37,7 @@ public static class SoundManager
 
     public static void PlayPlaceSound()
     {
-        soundSource.clip = mList[1];
+        soundSource.clip = effectsList[1];
         soundSource.time = 0.45f;
         soundSource.Play();
         soundSource.loop = false;
@@ -45,21 +45,21 @@ public static class SoundManager
 
     public static void PlayLevelCompleted()
     {
-        soundSource.clip = mList[2];
+        soundSource.clip = effectsList[2];
         soundSource.Play();
         soundSource.loop = false;
     }
 
     public static void PlayTreeCrash()
     {
-        soundSource.clip = mList[3];
+        soundSource.clip = effectsList[3];
         soundSource.Play();
         soundSource.loop = false;
     }
 
     public static void PlayVillageCrash()
     {
-        soundSource.clip = mList[4];
+        soundSource.clip = effectsList[4];
         soundSource.Play();
         soundSource.loop = false;
     }
@@ -76,7 +76,7 @@ public static class SoundManager
     {
         if(loop && !loopSource.isPlaying)
         {
-            loopSource.clip = mList[5];
+            loopSource.clip = effectsList[5];
             loopSource.Play();
             loopSource.loop = true;
         }
@@ -86,21 +86,21 @@ public static class SoundManager
 
     public static void PlayHornSound()
     {   
-        soundSource.clip = mList[6];
+        soundSource.clip = effectsList[6];
         soundSource.Play();
         soundSource.loop = false;
     }
 
     public static void PlayDeRailSound()
     {
-        soundSource.clip = mList[7];
+        soundSource.clip = effectsList[7];
         soundSource.Play();
         soundSource.loop = false;
     }
 
     public static void PlayWrongTrack()
     {
-        soundSource.clip = mList[8];
+        soundSource.clip = effectsList[8];
         soundSource.time = 0.45f;
         soundSource.Play();
         soundSource.loop = false;

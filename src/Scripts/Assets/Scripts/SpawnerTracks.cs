@@ -9,11 +9,11 @@ public class SpawnerTracks : MonoBehaviour {
       while(true)
       {
       yield return new WaitForSeconds(0.5f);
-	  spawnFoliage();
+	  spawnTrack();
       }
   }
  
-  void spawnFoliage() {
+  void spawnTrack() {
 	Instantiate(track, new Vector3(7, 0f, 2f), transform.rotation);
   }
 }
