@@ -10,8 +10,6 @@ public class Controller : MonoBehaviour
     public Track lastTrack, currentTrack;
     public Spline currentSpline;
     public float movSpeed;
-    
-    private float t;
 
     public void SetStartingTrack(Track _start)
     {
@@ -23,8 +21,6 @@ public class Controller : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        t = 0;
-
         if(startingTrack != null)
         {
             SetStartingTrack(startingTrack);

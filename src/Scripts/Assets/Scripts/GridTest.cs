@@ -131,7 +131,6 @@ public class GridTest : MonoBehaviour
             Vector2 cellPos = GetCellOfPosition(objCenter);
             ScaleToCellSize(obj);
             visitedTowns.Add(new KeyValuePair<Vector2, bool>(cellPos, false));
-            visitedTowns.Capacity = visitedTowns.Capacity++;
             grid[(int)cellPos.x, (int)cellPos.y].Constructable = false;
             grid[(int)cellPos.x, (int)cellPos.y].Town = true;
             grid[(int)cellPos.x, (int)cellPos.y].VisitedTown = false;
@@ -192,7 +191,6 @@ public class GridTest : MonoBehaviour
         }
 
         int randomNum = Random.Range(1, totalPercentage);
-        int currentTotal = totalPercentage;
         for(int i = 0; i < rails.Length; ++i)
         {
             if(randomNum < rails[i].probability)
@@ -200,7 +198,6 @@ public class GridTest : MonoBehaviour
                 return rails[i].rail;
             }
 
-            currentTotal -= rails[i].probability;
             randomNum -= rails[i].probability;
         }
 
@@ -276,8 +273,7 @@ public class GridTest : MonoBehaviour
     void SetTrain()
     {
         train = GameObject.FindGameObjectWithTag("Train");
-        lastTrainCell = new Vector2(GetCellOfPosition(train.transform.position).x,
-        GetCellOfPosition(train.transform.position).y);
+        lastTrainCell = GetCellOfPosition(train.transform.position);
         grid[(int)lastTrainCell.x, (int)lastTrainCell.y].Constructable = false;
     }
 

@@ -19,6 +19,6 @@ public class VolumeControler : MonoBehaviour
 
     public void SetVolume(float vol)
     {
-        musicVolume = 1f * vol;
+        musicVolume = vol;
     }
 }
